@@ -1,0 +1,247 @@
+///  Introduction ///////////////////////////////////////////////////////////////
+//
+//  Title:  C# Socket Sample
+//
+//  Purpose:  An application that uses asynchronous calls to send and receive 
+//            TCP messages.
+//
+////////////////////////////////////////////////////////////////////////////////
+using UnityEngine;
+using LostPolygon.System.Net.Sockets;
+using LostPolygon.System.Net;
+using System.Text;
+using System.Threading;
+using System;
+
+
+
+
+////  Class: SocketClientTCP  //////////////////////////////////////////////////
+//
+//  Purpose:  This is the primary class for asynchronous communication through 
+//            a socket.  Exposed methods are: Connect(), SendTCP(), 
+//            ReceiveTCP(), and Close().  Timeout is used to avoid server 
+//            nonresponsiveness.
+//
+////////////////////////////////////////////////////////////////////////////////
+public class SocketClientTCP : MonoBehaviour
+{
+    // Private constants ///////////////////////////////////////////////////////
+    private const int TIMEOUT_MILLISECONDS = 1000;
+    /// <summary>
+    /// ReceiveTCP reads at most this many bytes per call. Any further bytes of a longer message
+    /// stay queued for the next call.
+    /// </summary>
+    private const int MAX_BUFFER_SIZE = 2048;
+
+    // Private members /////////////////////////////////////////////////////////
+    private Socket _socket;
+
+    // Constructors ////////////////////////////////////////////////////////////
+    public SocketClientTCP()
+    {
+    }
+
+    ////  Attribute: _clientDone  //////////////////////////////////////////////
+    //
+    //  Purpose:  Provides signal for async methods to wait
+    //
+    ////////////////////////////////////////////////////////////////////////////
+    private static ManualResetEvent _clientDone = 
+        new ManualResetEvent(false);
+
+    ////  Method: Connect  /////////////////////////////////////////////////////
+    //
+    //  Purpose:  Attempts to connect to the game server.
+    //
+    //  Returns:  The socket error text of the connect operation (e.g. 
+    //            "Success"), or an empty string on timeout or error
+    //
+    ////////////////////////////////////////////////////////////////////////////
+    public string Connect(string hostName, int portNumber)
+    {
+        // This stays empty if ConnectAsync throws or no completion arrives within
+        // TIMEOUT_MILLISECONDS.
+        string result = string.Empty;
+
+        try // Outermost try
+        {
+            _socket = new Socket(AddressFamily.InterNetwork, 
+                                 SocketType.Stream, ProtocolType.Tcp);
+
+            IPAddress hostIPAddress = IPAddress.Parse("203.0.113.10");
+            IPEndPoint hostIPEndPoint = 
+                        new IPEndPoint(hostIPAddress, 9100);
+
+            SocketAsyncEventArgs socketAsyncEventArgs 
+                                    = new SocketAsyncEventArgs();
+            socketAsyncEventArgs.RemoteEndPoint = hostIPEndPoint;
+            // The handler runs on a socket thread and writes result through the closure. Connect
+            // reads result only after the wait, so a completion arriving after the timeout is not
+            // reflected in the return value.
+            socketAsyncEventArgs.Completed += 
+              new EventHandler<SocketAsyncEventArgs>(delegate(Object sender,
+                                       SocketAsyncEventArgs eventArgs)
+                        { 
+                          try // Inner try
+                          { 
+                            result = eventArgs.SocketError.ToString();
+                            _clientDone.Set(); 
+                            return;
+                          } 
+                          catch (Exception ex)
+                          { 
+                            DebugConsole.Log("66:"+ex.Message);
+                          } 
+                        }
+            );
+            // _clientDone is static and shared by every instance and every operation. It must be
+            // reset before starting the operation, or a signal left from an earlier call ends the
+            // wait at once.
+            _clientDone.Reset();
+            _socket.ConnectAsync(socketAsyncEventArgs); // throws
+            // The WaitOne result is ignored. On timeout Connect simply returns whatever result
+            // holds at that moment.
+            _clientDone.WaitOne(TIMEOUT_MILLISECONDS);
+        } // Outermost try
+        catch (Exception ex)
+        { DebugConsole.Log("65:"+ex.Message); }
+        return result;
+    } // Connect
+
+    ////  Method: SendTCP  /////////////////////////////////////////////////////
+    //
+    //  Purpose:  Sends the specified data to the interface.
+    //
+    //  Returns:  Status; One of two strings:
+    //                      "Success" - The bytes were sent Successfully.
+    //                      or <an error message>
+    //
+    ////////////////////////////////////////////////////////////////////////////
+    public string SendTCP(string data)
+    {
+        // This value is returned unchanged when the send does not complete within one second.
+        string response = "Operation Timeout";
+
+        try // Outer try
+        {
+            if (_socket != null)
+            {
+                SocketAsyncEventArgs socketAsyncEventArgs 
+                                        = new SocketAsyncEventArgs();
+                socketAsyncEventArgs.RemoteEndPoint = _socket.RemoteEndPoint;
+                socketAsyncEventArgs.UserToken = null;
+
+                socketAsyncEventArgs.Completed += 
+                  new EventHandler<SocketAsyncEventArgs>(delegate(Object sender,
+                                                         SocketAsyncEventArgs e)
+                        { 
+                          response = e.SocketError.ToString();
+                          _clientDone.Set(); 
+                          return;
+                        }
+                );
+
+                // The text is sent as raw UTF-8 with no length prefix or delimiter. The receiver
+                // has to find message boundaries itself.
+                byte[] buffer = Encoding.UTF8.GetBytes(data);
+                socketAsyncEventArgs.SetBuffer(buffer, 0, buffer.Length);
+                // Resetting must come before SendAsync. Otherwise a leftover signal from another
+                // call or instance releases the wait early.
+                _clientDone.Reset();
+                _socket.SendAsync(socketAsyncEventArgs);
+                _clientDone.WaitOne(TIMEOUT_MILLISECONDS);
+            }
+            else
+            { response = "Socket is not initialized"; }
+        } // Outer try
+        catch (Exception ex)
+        { DebugConsole.Log("50:"+ex.Message); }
+
+        return response;
+    } // Send
+
+
+    ////  Method: ReceiveTCP  //////////////////////////////////////////////////
+    //
+    //  Purpose:  Receives the messages from the inter face.
+    //
+    //  Returns:  Status; One of the following strings:
+    //                      the received message
+    //                      or <an error message>
+    //
+    ////////////////////////////////////////////////////////////////////////////
+    public string ReceiveTCP()
+    {
+        // This stays "Operation Timeout" when nothing arrives within one second.
+        string response = "Operation Timeout";
+      
+        try // Outer Try
+        {
+            if (_socket != null)
+            { 
+                SocketAsyncEventArgs socketAsyncEventArgs 
+                                        = new SocketAsyncEventArgs();
+                socketAsyncEventArgs.RemoteEndPoint = _socket.RemoteEndPoint;
+
+                // A fresh buffer is used on every call, so nothing from an earlier receive can
+                // leak into this one.
+                socketAsyncEventArgs.SetBuffer(new Byte[MAX_BUFFER_SIZE], 0, 
+                                                MAX_BUFFER_SIZE);
+
+                socketAsyncEventArgs.Completed += 
+                  new EventHandler<SocketAsyncEventArgs>(delegate(Object sender,
+                                                      SocketAsyncEventArgs e)
+                    { 
+                      if (e.SocketError == SocketError.Success)
+                      {
+                          // Only BytesTransferred bytes are decoded. If the peer closed the
+                          // connection, zero bytes arrive with Success, and this yields an empty
+                          // string.
+                          response = Encoding.UTF8.GetString(
+                                      e.Buffer, e.Offset, e.BytesTransferred);
+                          // This removes NUL characters at either end only; NULs inside the text
+                          // are kept.
+                          response = response.Trim('\0');
+                      }
+                      else
+                      { response = e.SocketError.ToString(); }
+                      _clientDone.Set();
+                      return;
+                    }
+                );
+
+                _clientDone.Reset();
+                _socket.ReceiveAsync(socketAsyncEventArgs);
+                _clientDone.WaitOne(TIMEOUT_MILLISECONDS);
+            }
+            else
+            { response = "Socket is not initialized"; }
+        } // Outer Try
+        catch (Exception ex)
+        { DebugConsole.Log("51:"+ex.Message); }
+        return response;
+    } // Receive
+
+    ////  Method: Close  ///////////////////////////////////////////////////////
+    //
+    //  Purpose:  Closes the Socket connection and releases all resources
+    //
+    //  Returns:  n/a
+    //
+    ////////////////////////////////////////////////////////////////////////////
+    public void Close()
+    {
+        try 
+        {
+            // Calling Close on an instance that never connected does nothing.
+            if (_socket != null)
+            { _socket.Close(); }
+        }
+        catch (Exception ex)
+        {
+            DebugConsole.Log("52:"+ex.Message);
+        }
+    } // Close
+
+} // Class SocketClientTCP
