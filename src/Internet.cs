@@ -95,7 +95,7 @@ public class Internet : MonoBehaviour {
 	IEnumerator getServeurInfo(){
 		
 		// The random tick changes the URL on each call so a cached response is not reused.
-		string PostInfoUrl = "http://203.0.113.10/DeathAndDust/listerServeurs.php?tick="+Random.Range(0, 100000);
+		string PostInfoUrl = "http://"+ShareData.adresseServeur+"/DeathAndDust/listerServeurs.php?tick="+Random.Range(0, 100000);
 		string deviceModel = "1";
 
 		WWWForm form = new WWWForm();
@@ -152,7 +152,7 @@ public class Internet : MonoBehaviour {
 
 	IEnumerator getInfoPlayer(){
 		
-		string PostInfoUrl = "http://203.0.113.10/DeathAndDust/recupInfoPlayer.php?tick="+Random.Range(0, 100000);
+		string PostInfoUrl = "http://"+ShareData.adresseServeur+"/DeathAndDust/recupInfoPlayer.php?tick="+Random.Range(0, 100000);
 
 		WWWForm form = new WWWForm();
 		form.AddField("idJoueur", ShareData.uid);
@@ -178,7 +178,7 @@ public class Internet : MonoBehaviour {
 
 	IEnumerator getHighscore(){
 		
-		string PostInfoUrl = "http://203.0.113.10/DeathAndDust/recupHighscore.php?tick="+Random.Range(0, 100000);
+		string PostInfoUrl = "http://"+ShareData.adresseServeur+"/DeathAndDust/recupHighscore.php?tick="+Random.Range(0, 100000);
 		
 		WWWForm form = new WWWForm();
 		form.AddField("idJoueur", ShareData.uid);
@@ -200,7 +200,7 @@ public class Internet : MonoBehaviour {
 
 	IEnumerator getVersion(){
 		
-		string PostInfoUrl = "http://203.0.113.10/DeathAndDust/recupVersion.php?tick="+Random.Range(0, 100000);
+		string PostInfoUrl = "http://"+ShareData.adresseServeur+"/DeathAndDust/recupVersion.php?tick="+Random.Range(0, 100000);
 		
 		WWWForm form = new WWWForm();
 		form.AddField("idJoueur", ShareData.uid);

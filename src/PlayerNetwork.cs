@@ -901,7 +901,7 @@ public class PlayerNetwork : MonoBehaviour {
 		nbThreadCall++;
 		
 		try {
-			isConnected=clientSocket.Connect("203.0.113.10",ShareData.numeroServeur);
+			isConnected=clientSocket.Connect(ShareData.adresseServeur,ShareData.numeroServeur);
 			matrixToString();
 
 		} catch (Exception ex) {

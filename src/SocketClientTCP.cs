@@ -69,9 +69,9 @@ public class SocketClientTCP : MonoBehaviour
             _socket = new Socket(AddressFamily.InterNetwork, 
                                  SocketType.Stream, ProtocolType.Tcp);
 
-            IPAddress hostIPAddress = IPAddress.Parse("203.0.113.10");
+            IPAddress hostIPAddress = IPAddress.Parse(hostName);
             IPEndPoint hostIPEndPoint = 
-                        new IPEndPoint(hostIPAddress, 9100);
+                        new IPEndPoint(hostIPAddress, portNumber);
 
             SocketAsyncEventArgs socketAsyncEventArgs 
                                     = new SocketAsyncEventArgs();
@@ -80,7 +80,7 @@ public class SocketClientTCP : MonoBehaviour
             // reads result only after the wait, so a completion arriving after the timeout is not
             // reflected in the return value.
             socketAsyncEventArgs.Completed += 
-              new EventHandler<SocketAsyncEventArgs>(delegate(Object sender,
+              new EventHandler<SocketAsyncEventArgs>(delegate(object sender,
                                        SocketAsyncEventArgs eventArgs)
                         { 
                           try // Inner try
@@ -133,7 +133,7 @@ public class SocketClientTCP : MonoBehaviour
                 socketAsyncEventArgs.UserToken = null;
 
                 socketAsyncEventArgs.Completed += 
-                  new EventHandler<SocketAsyncEventArgs>(delegate(Object sender,
+                  new EventHandler<SocketAsyncEventArgs>(delegate(object sender,
                                                          SocketAsyncEventArgs e)
                         { 
                           response = e.SocketError.ToString();
@@ -190,7 +190,7 @@ public class SocketClientTCP : MonoBehaviour
                                                 MAX_BUFFER_SIZE);
 
                 socketAsyncEventArgs.Completed += 
-                  new EventHandler<SocketAsyncEventArgs>(delegate(Object sender,
+                  new EventHandler<SocketAsyncEventArgs>(delegate(object sender,
                                                       SocketAsyncEventArgs e)
                     { 
                       if (e.SocketError == SocketError.Success)
