@@ -118,12 +118,16 @@ public class MatchTests : Monde
 			new Thread(() =>
 			{
 				IPEndPoint de = null;
-				for (int n = 0; n < 2; n++)
+				try
 				{
-					faux.Receive(ref de);
-					byte[] reponse = Encoding.UTF8.GetBytes(n == 0 ? "3" : "-10");
-					faux.Send(reponse, reponse.Length, de);
+					for (int n = 0; n < 2; n++)
+					{
+						faux.Receive(ref de);
+						byte[] reponse = Encoding.UTF8.GetBytes(n == 0 ? "3" : "-10");
+						faux.Send(reponse, reponse.Length, de);
+					}
 				}
+				catch (SocketException) { }
 			}) { IsBackground = true }.Start();
 			PlayerNetwork player = Rejoindre(9150);
 			Host.Run(6, () => player.myScore.text == "Server timeout");
