@@ -29,9 +29,9 @@ public class Loading : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// GetKey is true every frame the key is held, so one long press can start several
-		// coroutines; each one loads the Menu scene.
-		if(Input.GetKey(KeyCode.Escape))
+		// GetKeyDown is true only on the frame the key goes down, so one press starts one
+		// coroutine, which loads the Menu scene.
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			// 100 also stops the tutorial panel from showing on the way back to the menu.
 			number = 100;

@@ -101,5 +101,9 @@ public class MenfouBloom : MonoBehaviour {
 				img.color = new Color(1,1,0.5f,Mathf.Lerp(img.color.a, 0,0.1f));
 			}
 		}
+		else
+		{
+			img.color = new Color(1,1,0.5f,Mathf.Lerp(img.color.a, 0,0.1f));
+		}
 	}
 }

@@ -234,6 +234,7 @@ public class PlayerNetwork : MonoBehaviour {
 			GestionMusique.askMusique = 1;
 			playerNumber=0;
 			actif = false;
+			wantToQuit = true;
 			if (timeout)
 				StartCoroutine("playSoundThenReturnMenu");
 			else
@@ -404,10 +405,11 @@ public class PlayerNetwork : MonoBehaviour {
 					chatImg.enabled=false;
 				}
 							
-				// Labels fill in order and skip empty slots. An empty slot clears the label with
-				// its own index.
+				// Labels fill in order and skip empty slots. Each empty slot clears one label from
+				// the last one down, so the labels after the filled ones are empty.
 				if (listOtherPlayers.Count > 0) {
 					int num = 1;
+					int vide = 7;
 					for (int i=0; i<7; i++) {
 						if (listOtherPlayers[i].idJoueur!=0)
 						{
@@ -444,7 +446,7 @@ public class PlayerNetwork : MonoBehaviour {
 							}
 						}else
 						{
-							switch(i)
+							switch(--vide)
 							{
 							case 0:
 								scorePlayer1.text = string.Empty;break;
@@ -775,7 +777,7 @@ public class PlayerNetwork : MonoBehaviour {
 				fpsPlayer.ApplyDamage(fpsPlayer.hitPoints - viePlayerSurServeur);
 				fpsPlayer.hitPoints = viePlayerSurServeur;
 			}
-		}else {
+		}else if (!wantToQuit) {
 			timeout = true;
 			myScore.text = "Server timeout";
 			messageHelp.text = "You have been disconnected";

@@ -19,6 +19,11 @@ public class Pub : MonoBehaviour {
 
     private bool IsTablet ()
     {
+        // The engine reports 0 when the density is unknown: the size can't be told, so no tablet.
+        if (Screen.dpi == 0)
+        {
+            return false;
+        }
         float x = (float)Screen.width / Screen.dpi;
         float y = (float)Screen.height / Screen.dpi;
         

@@ -44,11 +44,14 @@ public class SocketClientTCP : MonoBehaviour
 
     ////  Attribute: _clientDone  //////////////////////////////////////////////
     //
-    //  Purpose:  Provides signal for async methods to wait
+    //  Purpose:  Signals the end of the pending receive. Connect and SendTCP
+    //            wait on a signal of their own, so an operation that ends
+    //            late, or one of another instance, cannot end their wait.
     //
     ////////////////////////////////////////////////////////////////////////////
-    private static ManualResetEvent _clientDone = 
-        new ManualResetEvent(false);
+    private ManualResetEvent _clientDone;
+    // The receive still pending after ReceiveTCP timed out, null when none.
+    private SocketAsyncEventArgs _receiveArgs;
 
     ////  Method: Connect  /////////////////////////////////////////////////////
     //
@@ -66,6 +69,9 @@ public class SocketClientTCP : MonoBehaviour
 
         try // Outermost try
         {
+            ManualResetEvent clientDone = new ManualResetEvent(false);
+            // A new connection replaces the previous socket, which is released first.
+            Close();
             _socket = new Socket(AddressFamily.InterNetwork, 
                                  SocketType.Stream, ProtocolType.Tcp);
 
@@ -86,7 +92,7 @@ public class SocketClientTCP : MonoBehaviour
                           try // Inner try
                           { 
                             result = eventArgs.SocketError.ToString();
-                            _clientDone.Set(); 
+                            clientDone.Set(); 
                             return;
                           } 
                           catch (Exception ex)
@@ -95,14 +101,10 @@ public class SocketClientTCP : MonoBehaviour
                           } 
                         }
             );
-            // _clientDone is static and shared by every instance and every operation. It must be
-            // reset before starting the operation, or a signal left from an earlier call ends the
-            // wait at once.
-            _clientDone.Reset();
             _socket.ConnectAsync(socketAsyncEventArgs); // throws
             // The WaitOne result is ignored. On timeout Connect simply returns whatever result
             // holds at that moment.
-            _clientDone.WaitOne(TIMEOUT_MILLISECONDS);
+            clientDone.WaitOne(TIMEOUT_MILLISECONDS);
         } // Outermost try
         catch (Exception ex)
         { DebugConsole.Log("65:"+ex.Message); }
@@ -127,6 +129,7 @@ public class SocketClientTCP : MonoBehaviour
         {
             if (_socket != null)
             {
+                ManualResetEvent clientDone = new ManualResetEvent(false);
                 SocketAsyncEventArgs socketAsyncEventArgs 
                                         = new SocketAsyncEventArgs();
                 socketAsyncEventArgs.RemoteEndPoint = _socket.RemoteEndPoint;
@@ -137,7 +140,7 @@ public class SocketClientTCP : MonoBehaviour
                                                          SocketAsyncEventArgs e)
                         { 
                           response = e.SocketError.ToString();
-                          _clientDone.Set(); 
+                          clientDone.Set(); 
                           return;
                         }
                 );
@@ -146,11 +149,8 @@ public class SocketClientTCP : MonoBehaviour
                 // has to find message boundaries itself.
                 byte[] buffer = Encoding.UTF8.GetBytes(data);
                 socketAsyncEventArgs.SetBuffer(buffer, 0, buffer.Length);
-                // Resetting must come before SendAsync. Otherwise a leftover signal from another
-                // call or instance releases the wait early.
-                _clientDone.Reset();
                 _socket.SendAsync(socketAsyncEventArgs);
-                _clientDone.WaitOne(TIMEOUT_MILLISECONDS);
+                clientDone.WaitOne(TIMEOUT_MILLISECONDS);
             }
             else
             { response = "Socket is not initialized"; }
@@ -178,14 +178,17 @@ public class SocketClientTCP : MonoBehaviour
       
         try // Outer Try
         {
-            if (_socket != null)
+            // A receive that timed out is still pending: this call waits for it again instead of
+            // starting another, so the message that it gets is not lost.
+            if (_socket != null && _receiveArgs == null)
             { 
+                ManualResetEvent clientDone = new ManualResetEvent(false);
                 SocketAsyncEventArgs socketAsyncEventArgs 
                                         = new SocketAsyncEventArgs();
                 socketAsyncEventArgs.RemoteEndPoint = _socket.RemoteEndPoint;
 
-                // A fresh buffer is used on every call, so nothing from an earlier receive can
-                // leak into this one.
+                // Each receive gets a fresh buffer, so nothing from an earlier receive can leak
+                // into this one.
                 socketAsyncEventArgs.SetBuffer(new Byte[MAX_BUFFER_SIZE], 0, 
                                                 MAX_BUFFER_SIZE);
 
@@ -206,14 +209,23 @@ public class SocketClientTCP : MonoBehaviour
                       }
                       else
                       { response = e.SocketError.ToString(); }
-                      _clientDone.Set();
+                      e.UserToken = response;
+                      clientDone.Set();
                       return;
                     }
                 );
 
-                _clientDone.Reset();
                 _socket.ReceiveAsync(socketAsyncEventArgs);
-                _clientDone.WaitOne(TIMEOUT_MILLISECONDS);
+                _receiveArgs = socketAsyncEventArgs;
+                _clientDone = clientDone;
+            }
+            if (_socket != null)
+            {
+                if (_clientDone.WaitOne(TIMEOUT_MILLISECONDS))
+                {
+                    response = (string)_receiveArgs.UserToken;
+                    _receiveArgs = null;
+                }
             }
             else
             { response = "Socket is not initialized"; }
@@ -237,6 +249,8 @@ public class SocketClientTCP : MonoBehaviour
             // Calling Close on an instance that never connected does nothing.
             if (_socket != null)
             { _socket.Close(); }
+            // A receive still pending on this socket ends with it.
+            _receiveArgs = null;
         }
         catch (Exception ex)
         {

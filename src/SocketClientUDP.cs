@@ -109,7 +109,8 @@ class SocketClientUDP : MonoBehaviour
         {
             // Each send creates a new socket, and SendTo binds it to an ephemeral local port.
             // ReceiveUDP reads on the socket from the latest send, so a reply must be addressed to
-            // that port.
+            // that port. The socket of the previous send is released first.
+            Close();
             _socket = new Socket(AddressFamily.InterNetwork,
 						SocketType.Dgram, ProtocolType.Udp);
 
@@ -119,15 +120,13 @@ class SocketClientUDP : MonoBehaviour
                 try
                 {
                   _socket.SendTo(buffer,ipEndPoint).ToString();
+                  returnCode = 0;
 
                 } catch (SocketException se) { 
 					Debug.Log("Ex"+se.Message); 
 					DebugConsole.Log("6:"+se.Message);
+					returnCode = -2;
 				}
-                
-                // This is reached even after a SocketException from SendTo, which is only logged.
-                // -2 comes only from exceptions outside that inner block.
-                returnCode = 0;
             }
             else
             {

@@ -29,6 +29,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKey(KeyCode key) { return Host.keys.Contains(key); }
+		/// <summary>Held now and not at the end of the previous frame.</summary>
+		public static bool GetKeyDown(KeyCode key) { return Host.keys.Contains(key) && !Host.keysBefore.Contains(key); }
 	}
 
 	public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer, WP8Player }
@@ -203,6 +205,7 @@ namespace UnityEngine
 		public static int screenWidth = 800, screenHeight = 480;
 		public static float screenDpi = 160;
 		public static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> keysBefore = new HashSet<KeyCode>();
 		/// <summary>Analog inputs by name (sticks, triggers): what InputEx reports.</summary>
 		public static Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static TouchScreenKeyboard keyboard;
@@ -218,6 +221,7 @@ namespace UnityEngine
 			toDestroy.Clear();
 			coroutines.Clear();
 			keys.Clear();
+			keysBefore.Clear();
 			axes.Clear();
 			levelToLoad = loadedLevel = openedURL = null;
 			keyboard = null;
@@ -287,6 +291,7 @@ namespace UnityEngine
 				loadedLevel = levelToLoad;
 				levelToLoad = null;
 			}
+			keysBefore = new HashSet<KeyCode>(keys);
 		}
 
 		/// <summary>Runs frames for that many seconds of real time, or until the condition holds.</summary>

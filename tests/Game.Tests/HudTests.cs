@@ -137,9 +137,14 @@ public class HudTests : Monde
 		float ciel = image.color.a;
 		Assert.True(ciel > 0.1f);
 
-		bloom.camera.eulerAngles = new Vector3(30, 0, 0);
+		bloom.camera.eulerAngles = new Vector3(0, 180, 0);
 		Host.Frame();
 		Assert.True(image.color.a < ciel);
+
+		bloom.camera.eulerAngles = new Vector3(30, 0, 0);
+		float detourne = image.color.a;
+		Host.Frame();
+		Assert.True(image.color.a < detourne);
 
 		bloom.camera.eulerAngles = new Vector3(-45, 0, 0);
 		Collider toit = Objet<Collider>("Toit");

@@ -1,6 +1,8 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -59,6 +61,39 @@ public class NetworkTests : Monde
 			client.Close();
 			Assert.Equal(0, flux.Read(recu, 0, recu.Length));
 		}
+		ecoute.Stop();
+	}
+
+	[Fact]
+	public void TcpReplyAfterTheTimeoutGoesToTheNextReceiveAndEachWaitIsItsOwn()
+	{
+		TcpListener ecoute = new TcpListener(IPAddress.Loopback, 0);
+		ecoute.Start();
+		int port = ((IPEndPoint)ecoute.LocalEndpoint).Port;
+		SocketClientTCP client = Objet<SocketClientTCP>(), autre = Objet<SocketClientTCP>();
+		client.Connect("127.0.0.1", port);
+		TcpClient premier = ecoute.AcceptTcpClient();
+		Assert.Equal("Success", client.Connect("127.0.0.1", port));
+		premier.ReceiveTimeout = 2000;
+		Assert.Equal(0, premier.GetStream().Read(new byte[4], 0, 4));
+		using (TcpClient serveur = ecoute.AcceptTcpClient())
+		{
+			Assert.Equal("Success", autre.Connect("127.0.0.1", port));
+			NetworkStream flux = serveur.GetStream();
+			Assert.Equal("Operation Timeout", client.ReceiveTCP());
+			flux.Write(Encoding.UTF8.GetBytes("late"));
+			Assert.Equal("late", client.ReceiveTCP());
+
+			Task<string> attente = Task.Run(() => client.ReceiveTCP());
+			Thread.Sleep(200);
+			Assert.Equal("Success", autre.SendTCP("x"));
+			Thread.Sleep(200);
+			flux.Write(Encoding.UTF8.GetBytes("mine"));
+			Assert.Equal("mine", attente.Result);
+		}
+		premier.Close();
+		client.Close();
+		autre.Close();
 		ecoute.Stop();
 	}
 }
