@@ -65,7 +65,7 @@ public class NetworkTests : Monde
 	}
 
 	[Fact]
-	public void TcpReplyAfterTheTimeoutGoesToTheNextReceiveAndEachWaitIsItsOwn()
+	public async Task TcpReplyAfterTheTimeoutGoesToTheNextReceiveAndEachWaitIsItsOwn()
 	{
 		TcpListener ecoute = new TcpListener(IPAddress.Loopback, 0);
 		ecoute.Start();
@@ -89,7 +89,7 @@ public class NetworkTests : Monde
 			Assert.Equal("Success", autre.SendTCP("x"));
 			Thread.Sleep(200);
 			flux.Write(Encoding.UTF8.GetBytes("mine"));
-			Assert.Equal("mine", attente.Result);
+			Assert.Equal("mine", await attente);
 		}
 		premier.Close();
 		client.Close();
