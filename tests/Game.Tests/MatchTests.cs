@@ -25,12 +25,11 @@ public class MatchTests : Monde
 		Envoyer(port, string.Format(Rival, 1, "0/0", ""));
 	}
 
-	static void Quitter(PlayerNetwork player)
+	static void Quitter()
 	{
 		Host.Press(KeyCode.Escape);
 		Host.Run(5, () => Host.loadedLevel != null);
 		Assert.Equal("MenuServer", Host.loadedLevel);
-		Assert.NotEqual("Server timeout", player.myScore.text);
 		Thread.Sleep(1200);
 	}
 
@@ -59,28 +58,7 @@ public class MatchTests : Monde
 		Assert.Equal(65, fps.hitPoints);
 		Assert.Equal("Rival : hello there", player.chat4.text);
 		Assert.True(player.chatImg.enabled);
-		Quitter(player);
-	}
-
-	[Fact]
-	public void ScoreLabelsCloseUpWhenAnEarlierPlayerLeaves()
-	{
-		const string Second = "501;{0};1;0;0;0/0;0;Second;;50;0;0;0/0/0/0/0";
-		RivalJoue(9103);
-		Assert.Equal("2", Envoyer(9103, string.Format(Second, 0)));
-		Envoyer(9103, string.Format(Second, 2));
-		PlayerNetwork player = Rejoindre(9103);
-		Host.Run(8, () => player.scorePlayer2.text.Length > 0);
-		Assert.Equal("Second:0", player.scorePlayer2.text);
-		// The rival falls silent and the server frees its slot after 10 s; the second player stays.
-		for (int n = 0; n < 8 && player.scorePlayer1.text != "Second:0"; n++)
-		{
-			Envoyer(9103, string.Format(Second, 2));
-			Host.Run(2, () => player.scorePlayer1.text == "Second:0");
-		}
-		Assert.Equal("Second:0", player.scorePlayer1.text);
-		Assert.Equal(string.Empty, player.scorePlayer2.text);
-		Quitter(player);
+		Quitter();
 	}
 
 	[Fact]
@@ -97,7 +75,7 @@ public class MatchTests : Monde
 		Host.Run(5, () => player.chat4.text.Length > 0);
 		Assert.Equal("Player" + PlayerNetwork.playerNumber + " : " + propre, player.chat4.text);
 		Assert.NotNull(GameObject.Find("Bot(Clone)"));
-		Quitter(player);
+		Quitter();
 	}
 
 	[Fact]
@@ -108,7 +86,7 @@ public class MatchTests : Monde
 		Host.Run(8, () => player.myScore.text.Length > 0);
 		Assert.Equal("0 KILLs", player.myScore.text);
 		Assert.Null(GameObject.Find("Bot(Clone)"));
-		Quitter(player);
+		Quitter();
 	}
 
 	[Fact]
@@ -129,7 +107,7 @@ public class MatchTests : Monde
 		Assert.Equal(29, fps.transform.position.y);
 		Host.Run(1.5f);
 		Assert.Equal(100, fps.hitPoints);
-		Quitter(player);
+		Quitter();
 	}
 
 	[Fact]

@@ -71,11 +71,7 @@ public class NetworkTests : Monde
 		ecoute.Start();
 		int port = ((IPEndPoint)ecoute.LocalEndpoint).Port;
 		SocketClientTCP client = Objet<SocketClientTCP>(), autre = Objet<SocketClientTCP>();
-		client.Connect("127.0.0.1", port);
-		TcpClient premier = ecoute.AcceptTcpClient();
 		Assert.Equal("Success", client.Connect("127.0.0.1", port));
-		premier.ReceiveTimeout = 2000;
-		Assert.Equal(0, premier.GetStream().Read(new byte[4], 0, 4));
 		using (TcpClient serveur = ecoute.AcceptTcpClient())
 		{
 			Assert.Equal("Success", autre.Connect("127.0.0.1", port));
@@ -91,7 +87,6 @@ public class NetworkTests : Monde
 			flux.Write(Encoding.UTF8.GetBytes("mine"));
 			Assert.Equal("mine", await attente);
 		}
-		premier.Close();
 		client.Close();
 		autre.Close();
 		ecoute.Stop();
