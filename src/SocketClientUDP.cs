@@ -80,7 +80,6 @@ class SocketClientUDP : MonoBehaviour
         // releases any wait on the shared _clientDone.
         try
         {
-            socketAsyncEventArgs.SocketError.ToString();
             returnCode = 1;
 
             _clientDone.Set();
@@ -119,7 +118,7 @@ class SocketClientUDP : MonoBehaviour
                 byte[] buffer = Encoding.UTF8.GetBytes(data);
                 try
                 {
-                  _socket.SendTo(buffer,ipEndPoint).ToString();
+                  _socket.SendTo(buffer,ipEndPoint);
                   returnCode = 0;
 
                 } catch (SocketException se) { 
@@ -200,11 +199,9 @@ class SocketClientUDP : MonoBehaviour
 				// With this timeout, ReceiveFrom throws after one second instead of blocking the
 				// calling thread indefinitely.
 				_socket.ReceiveTimeout = TIMEOUT_MILLISECONDS;
-                IPEndPoint tempRemoteEP = 
-						new IPEndPoint(IPAddress.Any, 0);
                 // ReceiveFrom needs a ref EndPoint. It is overwritten with the sender's address
                 // and never compared with ipEndPoint, so a datagram from any sender is accepted.
-                EndPoint tempRemoteEp = (EndPoint)tempRemoteEP;
+                EndPoint tempRemoteEp = new IPEndPoint(IPAddress.Any, 0);
                 
                 byte[] buffer = new byte[MAX_BUFFER_SIZE];
                 int result = _socket.ReceiveFrom(buffer, ref tempRemoteEp);

@@ -59,7 +59,7 @@ namespace LostPolygon.System.Net.Sockets
 		public byte[] Buffer { get { return real.Buffer; } }
 		public int Offset { get { return real.Offset; } }
 		public int BytesTransferred { get { return real.BytesTransferred; } }
-		public SocketError SocketError { get { return (SocketError)(int)real.SocketError; } }
+		public SocketError SocketError { get { return (SocketError)real.SocketError; } }
 		public void SetBuffer(byte[] buffer, int offset, int count) { real.SetBuffer(buffer, offset, count); }
 	}
 
