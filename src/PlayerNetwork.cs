@@ -205,8 +205,7 @@ public class PlayerNetwork : MonoBehaviour {
 		
 		if (QualitySettings.GetQualityLevel() == 0)
 		{
-			GameObject tmp = GameObject.Find("Effets");
-			Destroy(tmp);
+			Destroy(GameObject.Find("Effets"));
 		}
 		
 		// Both stamps start equal, so the 10-second timeout counts from scene start.
@@ -671,7 +670,6 @@ public class PlayerNetwork : MonoBehaviour {
 							maxPing = listOtherPlayers[i].ping;  
 						}
 						
-						Vector3 tmpVector = listOtherPlayers[i].pos;
 						// A gap of more than 10 units snaps straight to the received position
 						// instead of smoothing.
 						if (distanceInterpol>10f) {
@@ -679,9 +677,9 @@ public class PlayerNetwork : MonoBehaviour {
 						}else if (listOtherPlayers[i].isMove!=0){
 							
 						
-							listOtherPlayers[i].gameobject.transform.position = Vector3.Slerp(listOtherPlayers[i].gameobject.transform.position, tmpVector, (float)10/maxPing );
+							listOtherPlayers[i].gameobject.transform.position = Vector3.Slerp(listOtherPlayers[i].gameobject.transform.position, listOtherPlayers[i].pos, (float)10/maxPing );
 						} else {
-							listOtherPlayers[i].gameobject.transform.position = Vector3.Slerp(listOtherPlayers[i].gameobject.transform.position, tmpVector, (float)30/maxPing );
+							listOtherPlayers[i].gameobject.transform.position = Vector3.Slerp(listOtherPlayers[i].gameobject.transform.position, listOtherPlayers[i].pos, (float)30/maxPing );
 							
 							
 						}

@@ -24,8 +24,8 @@ public class Pub : MonoBehaviour {
         {
             return false;
         }
-        float x = (float)Screen.width / Screen.dpi;
-        float y = (float)Screen.height / Screen.dpi;
+        float x = Screen.width / Screen.dpi;
+        float y = Screen.height / Screen.dpi;
         
         double screenDiagonal = Mathf.Sqrt( Mathf.Pow(x, 2) + Mathf.Pow(y, 2) );
 
