@@ -11,7 +11,7 @@ public class MenfouBloom : MonoBehaviour {
 	public int posY;
 	public int tailleX;
 	public int tailleY;
-	private RectTransform tmpTransform;
+	private RectTransform rectTransform;
 	public Transform Sun;
 	public Transform camera;
 	private int nbTouche;
@@ -22,11 +22,11 @@ public class MenfouBloom : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		tmpTransform = (RectTransform)this.transform;
+		rectTransform = (RectTransform)this.transform;
 		// Position and size are authored for an 800x480 screen and then scaled; on 1600x960, a
 		// tailleX of 100 becomes 200.
-		tmpTransform.sizeDelta = new Vector2(tailleX * Screen.width/800f,tailleY * Screen.height/480);
-		tmpTransform.position = new Vector2(posX * Screen.width/800f,posY * Screen.height/480f);
+		rectTransform.sizeDelta = new Vector2(tailleX * Screen.width/800f,tailleY * Screen.height/480);
+		rectTransform.position = new Vector2(posX * Screen.width/800f,posY * Screen.height/480f);
 		img = this.GetComponent<Image>();
 		img.color = new Color(1,1,0.5f,0);
 		sun = false;
